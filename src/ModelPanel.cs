@@ -28,6 +28,7 @@ public class ModelPanel : MonoBehaviour {
 		Canvas.days = 0;
 		Canvas.health = 3;
 		Witch.numItems = 4;
+		Witch.firstLevel = true;
 	}
 
 	void Awake(){	
