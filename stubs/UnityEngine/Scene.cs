@@ -65,7 +65,7 @@ namespace UnityEngine
         public bool activeSelf { get; internal set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent != null ? transform.parent.gameObject.activeInHierarchy : m_InScene);
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             var component = (Component)Activator.CreateInstance(type);
             component.gameObject = this;
