@@ -238,7 +238,7 @@ public class Witch : MonoBehaviour
 				}
 
 				// Everytime the witch exits the cauldron, your scores get updated...
-			    dropStartNumber = dropStartNumber = dropStartNumber + 3;
+			    dropStartNumber += 3;
 				Debug.Log ("dropStartNumber = " + dropStartNumber);
 
 				// Damn witches...days don't come until you make it through.
