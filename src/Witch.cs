@@ -59,7 +59,7 @@ public class Witch : MonoBehaviour
 
 		for (int i = 0; i < numItems; i++)
 		{
-			quillPrefab = Instantiate(quillPrefab) as GameObject;
+			quillPrefab = Instantiate(quillPrefab);
 
 			Vector3 newPosition;
 			// Integer overload of Random.Range excludes the max, so x is a whole number from 5 to
@@ -76,7 +76,7 @@ public class Witch : MonoBehaviour
 
 		for (int i = 0; i < numItems; i++)
 		{
-			winePrefab = Instantiate(winePrefab) as GameObject;
+			winePrefab = Instantiate(winePrefab);
 
 			Vector3 newPosition;
 			newPosition.x = Random.Range (5, 35);
@@ -87,7 +87,7 @@ public class Witch : MonoBehaviour
 
 		for (int i = 0; i < numItems; i++)
 		{
-			clockPrefab = Instantiate(clockPrefab) as GameObject;
+			clockPrefab = Instantiate(clockPrefab);
 
 			Vector3 newPosition;
 			newPosition.x = Random.Range (5, 35);
@@ -100,7 +100,7 @@ public class Witch : MonoBehaviour
 
 		for (int i = 0; i < numItems; i++)
 		{
-			meatPrefab = Instantiate(meatPrefab) as GameObject;
+			meatPrefab = Instantiate(meatPrefab);
 			Vector3 newPosition;
 			newPosition.x = Random.Range (5, 35);
 			
@@ -122,7 +122,7 @@ public class Witch : MonoBehaviour
         for (int i = 0; i < dropNumber; i++)
         {
             // Instantiate the dropletPrefab.
-            var droplet = Instantiate(dropletPrefab) as GameObject;
+            var droplet = Instantiate(dropletPrefab);
 
             // Set the spawn position.
             Vector3 newPosition = witchGO.transform.position;
