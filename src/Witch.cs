@@ -140,9 +140,9 @@ public class Witch : MonoBehaviour
     // Enables the shadow and collider of drops close to the witch.
     void addShadow()
     {
-        GameObject[] dropPositions = GameObject.FindGameObjectsWithTag("Drop");
+        GameObject[] drops = GameObject.FindGameObjectsWithTag("Drop");
 
-        foreach (GameObject dropGO in dropPositions)
+        foreach (GameObject dropGO in drops)
         {
 			// Strict bounds: drops from 1 unit behind to 5 ahead and within 5 units sideways. Only
 			// these get a collider and a shadow, so drops outside the box cannot hit her.
