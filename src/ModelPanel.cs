@@ -10,8 +10,8 @@ public class ModelPanel : MonoBehaviour {
 	public static Button noButton;
 	public static GameObject modelPanelObject; 
 	public static GameObject pauseCanvas;
-	public static GameObject YESBUTTON;
-	public static GameObject NOBUTTON;
+	public static GameObject yesButtonGO;
+	public static GameObject noButtonGO;
 	public static UnityAction myYesAction;
 	public static UnityAction myNoAction;
 	public static Text qTextText;
@@ -34,10 +34,10 @@ public class ModelPanel : MonoBehaviour {
 	void Awake(){	
 		modelPanelObject = GameObject.FindGameObjectWithTag ("PauseCanvas");
 		questionText = GameObject.FindGameObjectWithTag ("QuestionText");
-		YESBUTTON = GameObject.Find ("YesButton");
-		NOBUTTON = GameObject.Find ("NoButton");
-		yesButton = YESBUTTON.GetComponent<Button> ();
-		noButton = NOBUTTON.GetComponent<Button> ();
+		yesButtonGO = GameObject.Find ("YesButton");
+		noButtonGO = GameObject.Find ("NoButton");
+		yesButton = yesButtonGO.GetComponent<Button> ();
+		noButton = noButtonGO.GetComponent<Button> ();
 		// Hide only after the tag and name lookups, since they skip inactive objects.
 		modelPanelObject.SetActive (false);
 		myYesAction = Restart;
